@@ -1,0 +1,49 @@
+using UnityEngine;
+using PathologicalGames;
+using System.Collections;
+
+public class DeleteSensor : MonoBehaviour {
+
+	// assets pool
+	PathologicalGames.SpawnPool assetsPool;
+
+	public bool deleteGround;
+
+	void Awake () {
+	
+	}
+
+	//
+	// AddObstacle
+	//
+	IEnumerator AddObstacle(GameObject gob){
+		yield return new WaitForSeconds(1.5f);
+
+		gob.SendMessage("ResetObstacle");
+		WorldGenerator.instance.DestroyObstacle (gob.transform);
+	}
+
+	//
+	// OnTriggerEnter
+	//
+	void OnTriggerEnter(Collider other) {
+		if (deleteGround) {
+			if (other.gameObject.tag == "sensorGround") {
+				// add points
+				GameManager.instance.AddGround();
+				WorldGenerator.instance.DestroyObstacle (other.gameObject.transform);
+			}
+		}
+		
+		if (other.gameObject.tag == "PlayerCollider" || other.gameObject.tag == "PowerupCollider") {
+			GameObject gobNotColliding = other.gameObject.transform.parent.gameObject;
+
+			if (gobNotColliding.GetComponent<Player>().canDespawn){
+				GameManager.instance.AddObstacle();
+				WorldGenerator.instance.DestroyObstacle (gobNotColliding.transform);
+			}else{
+				gobNotColliding.SendMessage("ReachDeleteSensor");
+			}
+		}
+	}
+}

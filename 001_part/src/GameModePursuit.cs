@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Mode with no behaviour of its own beyond GameMode.
+/// </summary>
+public class GameModePursuit : GameMode {
+	
+	
+}
