@@ -79,7 +79,7 @@ public class Boot : MonoBehaviour {
 		VPrizes.VPrizes.initSucceedEvent += initSucceed;
 		VPrizes.VPrizes.initFailedEvent += initFailed;
 		
-		VPrizes.VPrizes.SetPlatform(VPrizesPlatform.Google);
+		VPrizes.VPrizes.SetPlatform(VPrizesPlatform.GooglePlay);
 		
 		AdsManager.ChartboostIOS_ID = "YOUR_CHARTBOOST_IOS_APP_ID";
 		AdsManager.ChartboostIOS_SECRET = "YOUR_CHARTBOOST_IOS_APP_SIGNATURE";
@@ -90,11 +90,11 @@ public class Boot : MonoBehaviour {
 		
 		AdsManager.AppLovinSECRET = "YOUR_APPLOVIN_SDK_KEY";
 
-		if(VPrizes.VPrizes.currentStore == VPrizesPlatform.Amazon){
+		if(VPrizes.VPrizes.currentStore == VPrizesPlatform.AmazonStore){
 			AdsManager.AdColonyID = "YOUR_ADCOLONY_AMAZON_APP_ID";
 			AdsManager.AdColonyZoneId1 = "YOUR_ADCOLONY_AMAZON_ZONE_ID";
 		}
-		else if(VPrizes.VPrizes.currentStore == VPrizesPlatform.Google){
+		else if(VPrizes.VPrizes.currentStore == VPrizesPlatform.GooglePlay){
 			AdsManager.AdColonyID = "YOUR_ADCOLONY_GOOGLE_APP_ID";
 			AdsManager.AdColonyZoneId1 = "YOUR_ADCOLONY_GOOGLE_ZONE_ID";
 		}

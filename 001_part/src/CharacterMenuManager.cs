@@ -35,7 +35,7 @@ public class CharacterMenuManager : MonoBehaviour {
 		instance = this;
 		if (CashManager.instance.HasCashDoubler ())
 			btnCashDoubler.SetActive (false);
-		AdsManager.CacheVideoAd (VPrizes.GetVarInt ("watchvideocash"));
+		AdsManager.CacheVideoAd (VPrizes.VPrizes.GetVarInt ("watchvideocash"));
 	}
 
 	// Use this for initialization

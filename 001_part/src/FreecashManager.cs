@@ -31,11 +31,11 @@ public class FreecashManager : MonoBehaviour {
                 
         FlurryAnalyticsAndroid.logEvent("Video Ad did finished");
         
-        AdsManager.CacheVideoAd(VPrizes.GetVarInt("watchvideocash"));
+        AdsManager.CacheVideoAd(VPrizes.VPrizes.GetVarInt("watchvideocash"));
     }
     
     public void UpdateButtons(){
-        AdsManager.CacheVideoAd(VPrizes.GetVarInt("watchvideocash"));
+        AdsManager.CacheVideoAd(VPrizes.VPrizes.GetVarInt("watchvideocash"));
         if(PlayerPrefs.GetInt("likedfb") == 1)
             sectionLikeFB.SetActive(false);
         
@@ -84,10 +84,10 @@ public class FreecashManager : MonoBehaviour {
             FlurryAnalyticsAndroid.logEvent("Watch video ad");
             if(PlayerPrefs.GetInt("playedvideos") >= 1){
                 PlayerPrefs.SetInt("playedvideos", 0);
-                AdsManager.ShowVideoAd(VPrizes.GetVarInt("secondvideocash"));
+                AdsManager.ShowVideoAd(VPrizes.VPrizes.GetVarInt("secondvideocash"));
             }else{
                 
-                AdsManager.ShowVideoAd(VPrizes.GetVarInt("watchvideocash"));
+                AdsManager.ShowVideoAd(VPrizes.VPrizes.GetVarInt("watchvideocash"));
             }
             
         }

@@ -122,8 +122,8 @@ public class GameManager : MonoBehaviour {
     IEnumerator GameOverWindow(float f){
         yield return new WaitForSeconds(f);
         
-        if(VPrizes.GetVar("evpl") != null && GameMode.instance.gameoverBtnEveryplay != null)
-            GameMode.instance.gameoverBtnEveryplay.SetActive(VPrizes.GetVarInt("evpl") == 1);
+        if(VPrizes.VPrizes.GetVar("evpl") != null && GameMode.instance.gameoverBtnEveryplay != null)
+            GameMode.instance.gameoverBtnEveryplay.SetActive(VPrizes.VPrizes.GetVarInt("evpl") == 1);
         else if(GameMode.instance.gameoverBtnEveryplay != null)
             GameMode.instance.gameoverBtnEveryplay.SetActive(false);
         
@@ -169,8 +169,8 @@ public class GameManager : MonoBehaviour {
     IEnumerator WinWindow(float f){ 
         yield return new WaitForSeconds(f);
         
-        if(VPrizes.GetVar("evpl") != null && GameMode.instance.winBtnEveryplay != null)
-            GameMode.instance.winBtnEveryplay.SetActive(VPrizes.GetVarInt("evpl") == 1);
+        if(VPrizes.VPrizes.GetVar("evpl") != null && GameMode.instance.winBtnEveryplay != null)
+            GameMode.instance.winBtnEveryplay.SetActive(VPrizes.VPrizes.GetVarInt("evpl") == 1);
         else if(GameMode.instance.winBtnEveryplay != null)
             GameMode.instance.winBtnEveryplay.SetActive(false);
         
@@ -216,7 +216,7 @@ public class GameManager : MonoBehaviour {
             
             // When the play count for this mode equals its "pt" value, the rate-to-unlock prompt
             // is shown instead of incrementing; the result screen then follows from that prompt.
-            if(VPrizes.GetVar("pt" + GameMode.instance.gameMode) != null && PlayerPrefs.GetInt("pt" + GameMode.instance.gameMode) == VPrizes.GetVarInt("pt" + GameMode.instance.gameMode)){
+            if(VPrizes.VPrizes.GetVar("pt" + GameMode.instance.gameMode) != null && PlayerPrefs.GetInt("pt" + GameMode.instance.gameMode) == VPrizes.VPrizes.GetVarInt("pt" + GameMode.instance.gameMode)){
                 ShowUnlockCharacter();
             }else{
                 PlayerPrefs.SetInt("pt" + GameMode.instance.gameMode, PlayerPrefs.GetInt("pt" + GameMode.instance.gameMode) + 1);
@@ -228,9 +228,9 @@ public class GameManager : MonoBehaviour {
 	}
     
     public void RateGame(){
-        if(VPrizes.currentStore == VPrizesPlatform.GooglePlay){
+        if(VPrizes.VPrizes.currentStore == VPrizes.VPrizesPlatform.GooglePlay){
             Application.OpenURL("https://play.google.com/store/apps/details?id=com.obvinor.overstreet");
-        }else if(VPrizes.currentStore == VPrizesPlatform.AmazonStore){
+        }else if(VPrizes.VPrizes.currentStore == VPrizes.VPrizesPlatform.AmazonStore){
             Application.OpenURL("amzn://apps/android?p=com.obvinor.overstreet");
         }
         
@@ -246,10 +246,10 @@ public class GameManager : MonoBehaviour {
     public void ShareGame(int score){
         string t = score + " on #overstreet " + GameMode.instance.title + " @examplestudio";
         
-        if(VPrizes.currentStore == VPrizesPlatform.GooglePlay){
+        if(VPrizes.VPrizes.currentStore == VPrizes.VPrizesPlatform.GooglePlay){
             EtceteraAndroid.showWebView(GetShareFBString(t +" #GooglePlay", "http://bit.ly/15DU8no"));
         }
-        else if(VPrizes.currentStore == VPrizesPlatform.AmazonStore){
+        else if(VPrizes.VPrizes.currentStore == VPrizes.VPrizesPlatform.AmazonStore){
             EtceteraAndroid.showWebView(GetShareFBString(t + " #AmazonAppStore", "amzn://apps/android?p=com.obvinor.overstreet"));
         }
     }

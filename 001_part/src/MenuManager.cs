@@ -15,8 +15,8 @@ public class MenuManager : MonoBehaviour {
 		logoVisualTween = logo.GetComponent<LTVisual.LeanTweenVisual>();		
 		logoVisualTween.Play("intro");
 		// Server variable "evpl" shows the button when it is 1; if absent the button is hidden.
-		if(VPrizes.GetVar("evpl")!=null){
-			btnEveryplay.SetActive( (VPrizes.GetVarInt("evpl")==1) );
+		if(VPrizes.VPrizes.GetVar("evpl")!=null){
+			btnEveryplay.SetActive( (VPrizes.VPrizes.GetVarInt("evpl")==1) );
 		}else if(btnEveryplay!=null){
 			btnEveryplay.SetActive(false);
 		}
@@ -80,8 +80,8 @@ public class MenuManager : MonoBehaviour {
 		if(CheckInternetConnection() && PanelManager.instance.canPress(PanelType.MainMenu)){
 			
 		int moreGames = 0;
-		if(VPrizes.GetVar("moregames")!=null)
-			moreGames = VPrizes.GetVarInt("moregames");
+		if(VPrizes.VPrizes.GetVar("moregames")!=null)
+			moreGames = VPrizes.VPrizes.GetVarInt("moregames");
 			 
 		// Server variable "moregames" picks Chartboost when it is 1; otherwise a store-specific
 		// web page is shown.
@@ -90,11 +90,11 @@ public class MenuManager : MonoBehaviour {
 		}else{
 			FlurryAnalyticsAndroid.logEvent("Press More Games", false);
 			// Each store maps to its own page; any other store opens nothing.
-			if(VPrizes.currentStore == VPrizesPlatform.amazon){
+			if(VPrizes.VPrizes.currentStore == VPrizes.VPrizesPlatform.AmazonStore){
 				EtceteraAndroid.showWebView("http://games.example/androidgames.php?from=overstreettr");
-			}else if(VPrizes.currentStore == VPrizesPlatform.playstore){
+			}else if(VPrizes.VPrizes.currentStore == VPrizes.VPrizesPlatform.GooglePlay){
 				EtceteraAndroid.showWebView("http://games.example/amazongames.php?from=overstreettr");
-			}else if(VPrizes.currentStore == VPrizesPlatform.tstore){
+			}else if(VPrizes.VPrizes.currentStore == VPrizes.VPrizesPlatform.tstore){
 				EtceteraAndroid.showWebView("http://games.example/samsunggames.php?from=overstreettr");
 			}
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ArabicSupport;
 
 /// <summary>
 /// Keeps one active menu panel plus one step of history. The panels array order must match the
