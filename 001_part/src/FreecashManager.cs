@@ -16,12 +16,12 @@ public class FreecashManager : MonoBehaviour {
     
     public void VideoAdMuteSound(){
         if(PlayerPrefs.GetInt("musicoff") == 0)
-            SoundManager.MuteMusic(false);
+            SoundManager.MuteMusic(true);
     }
     
     public void VideoAdUnMuteSound(){
         if(PlayerPrefs.GetInt("musicoff") == 0)
-            SoundManager.MuteMusic(true);
+            SoundManager.MuteMusic(false);
     }
     
     public void VideoAdDidFinished(){

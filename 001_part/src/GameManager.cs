@@ -146,8 +146,7 @@ public class GameManager : MonoBehaviour {
         
         if(PlayerPrefs.GetInt("gamevideodisabled") == 0){
             Everyplay.SetMetadata("gamemode", GameMode.instance.title); 
-            // GetScore is called again here, and in drag race every call also saves the score back
-            // to PlayerPrefs.
+            // GetScore is called again here; drag race saves its score back only once per race.
             Everyplay.SetMetadata("score", (int) (float.Parse(GameMode.instance.GetScore()))); 
             Everyplay.StopRecording();
         }
@@ -272,8 +271,6 @@ public class GameManager : MonoBehaviour {
         
         // This is stored after RateGame runs, so opening the store counts as rating.
         PlayerPrefs.SetInt("gcharntx1", 538);
-        
-        ShowGameOverOrWin();
     }
     
     private void ShowGameOverOrWin(){

@@ -17,6 +17,7 @@ public class GameModeDragRace : GameMode {
 	float atime;
 	float topSpeed;
 	float raceTime;
+	bool scoreSaved;
     
 	int lastPressSide;
     
@@ -90,8 +91,11 @@ public class GameModeDragRace : GameMode {
 	}
      
     public override string GetScore(){
-        // Each race adds its result to the saved score, with a floor of 0. For example, with
+        // Each race adds its result to the saved score once, with a floor of 0. For example, with
         // topSpeed 120 and a raceTime of 30 the race adds 300 - 30 = 270.
+        if(scoreSaved)
+            return PlayerPrefs.GetInt("scr" + gameMode).ToString("N0");
+        scoreSaved = true;
         int finalScore = PlayerPrefs.GetInt("scr" + gameMode) + (int)((-raceTime) + (topSpeed * 2.5f));
         if(finalScore < 0){
             finalScore = 0;
@@ -143,6 +147,7 @@ public class GameModeDragRace : GameMode {
             ShowTutorial();
 		}else{
 			GameManager.instance.StartPlaying();
+			raceTime = Time.time;
 		}
 	}
 	
@@ -152,6 +157,7 @@ public class GameModeDragRace : GameMode {
     
 	public void PressTutorialStartGame(){
 		GameManager.instance.TutorialComplete(gameMode);
+		raceTime = Time.time;
 	}
     
 	public void PressTutorialMoveLeft(){
@@ -189,8 +195,7 @@ public class GameModeDragRace : GameMode {
 				}
 				
 				if(GameManager.instance.player1.currentDistance >= raceDistance){
-					// raceTime is never set before this point, so it starts at 0 and this gives
-					// the Time.time at the finish.
+					// raceTime holds the Time.time the race started, so this gives the race's length.
 					raceTime = (Time.time) - raceTime;
 					
 					int opp = PlayerPrefs.GetInt("cuop" + gameMode) + 1;

@@ -195,8 +195,7 @@ public class GameModeFuel : GameMode {
 			ShowTutorial();
 		}else{
 			GameManager.instance.StartPlaying();
-			// The first gallon is loaded only when racing directly; after a tutorial the fuel
-			// timer is left as it was.
+			// The first gallon is loaded when the race starts, here or from the tutorial.
 			LoadFuelGallon();
 		}
 	}
@@ -213,6 +212,7 @@ public class GameModeFuel : GameMode {
 	
 	public void PressTutorialStartGame(){
 		GameManager.instance.TutorialComplete(gameMode);
+		LoadFuelGallon();
 	}
 	public void PressTutorialMoveLeft(){
 		tutorialPressLeft = true;

@@ -45,6 +45,7 @@ public class Player : MonoBehaviour {
 		/// </summary>
 		public void Init () {
 				CharacterDataCar cdc=gameObject.GetComponent<CharacterDataCar>();
+				cdc.Init();
 				playerHandlingSpeed=cdc.handlingPercent * 0.01f;
 				accelerationSpeed=cdc.speedPercent * 0.02f;
 		}

@@ -6,16 +6,19 @@ public class StoreManager : MonoBehaviour {
 		private InAppPurchase inappPurchase;
 		public string[] itemsTobuy;
 		public GameObject shopManager;
-		/// <summary>
-		/// The InAppPurchase events are static and outlive this object, so every handler added here
-		/// is removed in OnDisable. Handlers are added only in Awake.
-		/// </summary>
 		void Awake () {
 				instance=this;
 				GameObject gobj = GameObject.Find("InAppPurchase");
 				if(gobj!=null){
 					inappPurchase = gobj.GetComponent<InAppPurchase>();
 				}
+		}
+		
+		/// <summary>
+		/// The InAppPurchase events are static and outlive this object, so every handler added here
+		/// is removed in OnDisable, its twin.
+		/// </summary>
+		void OnEnable () {
 				InAppPurchase.onBillerReady += onBillerReady;
 				InAppPurchase.onTransactionsRestored += onTransactionsRestored;
 				InAppPurchase.onPurchaseCancelled +=onCancelled;

@@ -26,7 +26,7 @@ public class WinManager : MonoBehaviour {
 			GameMode.instance.labelWinScore.text=s;
 		}
 		public void SetCoins(int n){
-			GameMode.instance.labelGameOverCoins.text=n.ToString();
+			GameMode.instance.labelWinCoins.text=n.ToString();
 		}
 		public void ShowCoins(int n){
 			StartCoroutine(CountCoins(n));
