@@ -127,9 +127,9 @@ namespace UnityEngine
 			if (mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
 		}
 
-		internal static void ActiveChanged(Transform t, bool active)
+		internal static void ActiveChanged(Transform t, bool active, bool root = true)
 		{
-			if (!t.gameObject.self) return;
+			if (!root && !t.gameObject.self) return;
 			foreach (MonoBehaviour mb in t.gameObject.components.OfType<MonoBehaviour>().ToList()) {
 				if (active) Enable(mb);
 				else if (mb.awoken && mb.enabled && InScene(mb.gameObject)) {
@@ -137,7 +137,7 @@ namespace UnityEngine
 					Call(mb, "OnDisable");
 				}
 			}
-			foreach (Transform child in t.children.ToList()) ActiveChanged(child, active);
+			foreach (Transform child in t.children.ToList()) ActiveChanged(child, active, false);
 		}
 
 		internal static void Destroy(Object obj)
