@@ -15,4 +15,15 @@ public class CashTests : GameTest
 		Assert.True(cash.Buy(500));
 		Assert.Equal(0, cash.GetCash());
 	}
+
+	[Fact]
+	public void WonCashIsDoubledOnlyWithTheDoubler()
+	{
+		CashManager cash = new GameObject("CashManager").AddComponent<CashManager>();
+		cash.AddWonCash(50);
+		Assert.Equal(50, cash.GetCash());
+		cash.UnlockCashDoubler();
+		cash.AddWonCash(50);
+		Assert.Equal(150, cash.GetCash());
+	}
 }

@@ -78,8 +78,7 @@ public abstract class GameTest : IDisposable
 	{
 		for (float t = 0; t < seconds && GameManager.instance.gameState == GameState.Playing; t += 0.05f) {
 			Vector3 me = Car.GetPosition();
-			if (Car.playerDirection == 0 && Obstacles().Any(o => o.name != "Gallon"
-				&& Math.Abs(o.GetPosition().x - me.x) < 1 && o.GetPosition().z > me.z && o.GetPosition().z - me.z < 35))
+			if (Car.playerDirection == 0 && Obstacles().Any(o => Math.Abs(o.GetPosition().x - me.x) < 1 && o.GetPosition().z > me.z && o.GetPosition().z - me.z < 35))
 				Tap(me.x > 0 ? "btnLeft" : "btnRight");
 			Host.Wait(0.05f);
 		}

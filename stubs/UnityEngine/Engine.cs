@@ -105,7 +105,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		static bool InScene(GameObject g) { return !g.destroyed && !Root(g).asset; }
+		internal static bool InScene(GameObject g) { return !g.destroyed && !Root(g).asset; }
 		static bool Alive(MonoBehaviour mb) { return !mb.destroyed && InScene(mb.gameObject) && mb.gameObject.activeInHierarchy; }
 
 		static List<MonoBehaviour> Running()

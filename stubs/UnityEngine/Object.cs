@@ -96,7 +96,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			return Engine.Live().FirstOrDefault(g => g.objName == name && g.activeInHierarchy);
+			return Engine.Live().FirstOrDefault(g => g.objName == name && g.activeInHierarchy && Engine.InScene(g));
 		}
 	}
 
