@@ -28,7 +28,7 @@ public class RaceTests : GameTest
 		Tap("btnTutorialRight");
 		Tap("btnTutorialStart");
 		Assert.Equal(GameState.Playing, GameManager.instance.gameState);
-		Assert.True(Everyplay.IsRecording());
+		Assert.Contains("[record] started", Output);
 		Host.Wait(1);
 		Assert.InRange(Car.GetPosition().z - GameObject.Find("Camera").transform.position.z, 1f, 10f);
 
@@ -202,11 +202,11 @@ public class RaceTests : GameTest
 		Host.Wait(1);
 		Assert.Equal(z, Car.GetPosition().z);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(Everyplay.IsPaused());
+		Assert.EndsWith("[record] paused\n", Output.Replace("\r", ""));
 		Tap("btnContinue");
 		Host.Wait(0.5f);
 		Assert.True(Car.GetPosition().z > z);
-		Assert.False(Everyplay.IsPaused());
+		Assert.Contains("[record] resumed", Output);
 		Assert.False(Shown("btnContinue"));
 
 		Tap("btnPause");

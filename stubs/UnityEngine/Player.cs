@@ -128,9 +128,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float pitch = 1f;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class GUISkin : Object { }
