@@ -349,18 +349,21 @@ public static class Scenes
 		mode.gameOverPanel = Make("GameOverPanel", g, false);
 		mode.labelGameOverScore = Label("labelGameOverScore", mode.gameOverPanel);
 		mode.labelGameOverCoins = Label("labelGameOverCoins", mode.gameOverPanel, "0");
-		Button("btnPlayAgain", mode.gameOverPanel, gameOver, "PressPlayAgain");
-		Button("btnMenu", mode.gameOverPanel, gameOver, "PressMenu");
-		Button("btnShare", mode.gameOverPanel, gameOver, "PressShare");
-		mode.gameoverBtnEveryplay = Button("btnShareVideo", mode.gameOverPanel, gameOver, "PressShareVideo");
+		mode.gameoverBtnEveryplay = ResultButtons(mode.gameOverPanel, gameOver, "btnPlayAgain", "PressPlayAgain");
 
 		mode.winPanel = Make("WinPanel", g, false);
 		mode.labelWinScore = Label("labelWinScore", mode.winPanel);
 		mode.labelWinCoins = Label("labelWinCoins", mode.winPanel, "0");
-		Button("btnNext", mode.winPanel, win, "PressNext");
-		Button("btnMenu", mode.winPanel, win, "PressMenu");
-		Button("btnShare", mode.winPanel, win, "PressShare");
-		mode.winBtnEveryplay = Button("btnShareVideo", mode.winPanel, win, "PressShareVideo");
+		mode.winBtnEveryplay = ResultButtons(mode.winPanel, win, "btnNext", "PressNext");
 		return mode;
+	}
+
+	// A result panel's buttons, handled by its manager; returns the share-video button.
+	static GameObject ResultButtons(GameObject panel, MonoBehaviour manager, string again, string againMethod)
+	{
+		Button(again, panel, manager, againMethod);
+		Button("btnMenu", panel, manager, "PressMenu");
+		Button("btnShare", panel, manager, "PressShare");
+		return Button("btnShareVideo", panel, manager, "PressShareVideo");
 	}
 }

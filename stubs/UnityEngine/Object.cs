@@ -51,7 +51,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			objName = name;
@@ -80,12 +79,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type t)
+		public T AddComponent<T>() where T : Component
 		{
-			Component c = AddRaw(t);
+			Component c = AddRaw(typeof(T));
 			if (c is MonoBehaviour mb) Engine.Enable(mb);
-			return c;
+			return (T)c;
 		}
 
 		public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
