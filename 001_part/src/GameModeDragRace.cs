@@ -216,6 +216,7 @@ public class GameModeDragRace : GameMode {
 					GameManager.instance.GameOver();
 				}
 				else if(player2.currentDistance >= raceDistance){
+					raceTime = (Time.time) - raceTime;
 					SetPlayerWin(false);
 
 					GameManager.instance.player1.StopMoving();
