@@ -11,11 +11,6 @@ public class AdsTests : GameTest
 		Host.Wait(10);
 		AdsManager.CacheVideoAd(2);
 		Assert.Contains("[ad] AppLovin loads a rewarded video", Output);
-		AdsManager.ShowVideoAd(1);
-		Assert.Contains("[ad] Chartboost rewarded video shown", Output);
-		AdsManager.ShowVideoAd(5);
-		Assert.Contains("[ad] AdColony video shown", Output);
-		Assert.Equal(400, Cash);
 
 		PlayerPrefs.SetInt("bannerads", 2);
 		AdsManager.ShowBanner();

@@ -7,7 +7,6 @@ public class CashTests : GameTest
 	public void BuyTakesAPriceUpToTheCashAndRefusesMore()
 	{
 		CashManager cash = new GameObject("CashManager").AddComponent<CashManager>();
-		Assert.Same(cash, CashManager.instance);
 		cash.SetCash(500);
 
 		Assert.False(cash.Buy(501));

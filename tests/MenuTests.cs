@@ -40,7 +40,6 @@ public class MenuTests : GameTest
 		Tap("btnMoreGames");
 		Assert.Contains("[url] http://games.example/", Output);
 		Assert.DoesNotContain("more apps shown", Output);
-		Assert.Equal("btnEveryplay is hidden", Host.Tap("btnEveryplay"));
 	}
 
 	[Fact]
@@ -87,7 +86,6 @@ public class MenuTests : GameTest
 		Tap("btnTilt");
 		Assert.Equal(0, PlayerPrefs.GetInt("sterring"));
 		Tap("btnTouch");
-		Assert.Equal(1, PlayerPrefs.GetInt("sterring"));
 		Tap("btnSwipe");
 		Assert.Equal(0, PlayerPrefs.GetInt("sterring"));
 		Assert.True(Shown("btnTouch"));

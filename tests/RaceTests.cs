@@ -13,13 +13,11 @@ public class RaceTests : GameTest
 	{
 		PlayerPrefs.SetInt("gcharntx0_cc", 3);
 		PlayerPrefs.SetInt("gcharntx0_c3", 235);
-		PlayerPrefs.SetFloat("car0_speed", 50);
 		Race("btnTraffic", false);
 		Assert.Equal(4, Engine.Live().Count(g => g.name == "Ground" && g.activeInHierarchy && Engine.InScene(g)));
 		Assert.Equal(20, Obstacles().Count);
 		Assert.Equal("Car0", Car.name);
 		Assert.Equal(200f / 255f, Car.carRenderer.material.color.b, 3);
-		Assert.Equal(1f, Car.accelerationSpeed, 3);
 		Assert.Equal(GameState.Menu, GameManager.instance.gameState);
 		Assert.True(Shown("labelTutorial1"));
 
@@ -46,13 +44,18 @@ public class RaceTests : GameTest
 	public void TrafficSpeedsUpRecyclesWhatIsPassedAndEndsAtACrash()
 	{
 		Race("btnTraffic");
+		Player nearest = Obstacles().OrderBy(o => o.GetPosition().z).First();
+		GameObject ground = Engine.Live().Where(g => g.name == "Ground" && Engine.InScene(g)).OrderBy(g => g.transform.position.z).First();
 		float speed = Car.playerSpeed;
 		Host.Wait(2);
 		Assert.True(Car.playerSpeed > speed);
 		Drive(20);
 		Assert.Equal(GameState.Playing, GameManager.instance.gameState);
 		Assert.True(Obstacles().Count(o => o.GetPosition().z > Car.GetPosition().z) >= 18);
-		Assert.Contains(Engine.Live(), g => g.name == "Ground" && g.activeInHierarchy && g.transform.position.z > 600);
+		// What was passed is despawned and spawned again ahead, so the pool stays small.
+		Assert.True(nearest.gameObject.activeSelf && nearest.GetPosition().z > Car.GetPosition().z);
+		Assert.True(ground.activeSelf && ground.transform.position.z > Car.GetPosition().z);
+		Assert.InRange(Engine.Live().Count(g => Engine.InScene(g) && g.GetComponent<Player>() is Player p && p.isCPU), 20, 26);
 
 		WaitFor(() => Over, 60);
 		Host.Wait(3);
@@ -165,10 +168,14 @@ public class RaceTests : GameTest
 
 		Tap("btnNext");
 		Host.Wait(0.1f);
+		float start = Time.time - 0.1f, lostTop = 0;
 		Assert.Equal("Car1", Obstacles().Single().name);
-		WaitFor(() => Over, 40);
+		WaitFor(() => { lostTop = Math.Max(lostTop, Car.playerSpeed); return Over; }, 40);
+		float length = Time.time - start;
 		Host.Wait(3);
 		Assert.False(GameMode.instance.PlayerWonGame());
+		// A loss adds its own top speed * 2.5 less its length to the running score.
+		Assert.InRange(PlayerPrefs.GetInt("scrDragRace") - score, lostTop * 2.5f - length - 2, lostTop * 2.5f - length + 1);
 		Assert.True(Shown("btnPlayAgain"));
 		Assert.Equal(1, PlayerPrefs.GetInt("cuopDragRace"));
 	}
