@@ -8,7 +8,7 @@ public class Gesture
 
 public static class EasyTouch
 {
-	public enum SwipeType { None, Left, Right, Up, Down, Other }
+	public enum SwipeType { Left, Right }
 
 	public static event Action<Gesture> On_SwipeStart;
 	public static event Action<Gesture> On_Swipe;

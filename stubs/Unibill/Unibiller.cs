@@ -2,7 +2,7 @@
 // call to PayPurchasesForTest makes it pay. Restoring restores nothing.
 using System;
 
-public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
+public enum UnibillState { SUCCESS }
 
 public class PurchasableItem
 {

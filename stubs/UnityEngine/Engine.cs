@@ -337,7 +337,7 @@ namespace UnityEngine
 				if (enter <= 0f || enter > best) continue;
 				best = enter;
 				found = true;
-				hit = new RaycastHit { distance = enter, point = origin + d * enter, collider = b };
+				hit = new RaycastHit { distance = enter };
 			}
 			return found;
 		}
@@ -378,8 +378,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public float distance;
-		public Vector3 point;
-		public Collider collider;
 	}
 
 	public static class Physics

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public string name {
 			get { return this is Component c ? c.gameObject.objName : objName; }
-			set { if (this is Component c) c.gameObject.objName = value; else objName = value; }
 		}
 
 		// A destroyed object compares equal to null, as in the engine.
@@ -36,7 +35,6 @@ namespace UnityEngine
 			GameObject g = obj is Component c ? c.gameObject : obj as GameObject;
 			Engine.Root(g).kept = true;
 		}
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Engine.Clone(original, position, rotation);
@@ -104,8 +102,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 	}
 

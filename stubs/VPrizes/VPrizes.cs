@@ -14,12 +14,11 @@ namespace VPrizes
 		public static event Action initFailedEvent;
 
 		public static VPrizesPlatform currentStore;
-		public static string bundleVersion;
 		public static string pushNotificationId;
 		static readonly Dictionary<string, string> vars = new Dictionary<string, string>();
 
 		public static void SetPlatform(VPrizesPlatform platform) { currentStore = platform; }
-		public static void SetBundleVersion(string version) { bundleVersion = version; }
+		public static void SetBundleVersion(string version) { }
 		public static void SetPushNotificationId(string id) { pushNotificationId = id; }
 
 		public static void Init(string appKey, string appSecret, VPrizesPlatform platform)
