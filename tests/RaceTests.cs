@@ -140,7 +140,7 @@ public class RaceTests : GameTest
 	[Fact]
 	public void DragRaceAcceleratesOnAlternateTapsAndAWinMovesToTheNextOpponent()
 	{
-		foreach (string mode in new[] { "DragRace" }) PlayerPrefs.SetInt("tut" + mode, 1);
+		PlayerPrefs.SetInt("tutDragRace", 1);
 		Garage();
 		Host.Wait(60);
 		Tap("btnChoose");

@@ -49,7 +49,7 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, value); }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
