@@ -19,11 +19,12 @@ public static class Host
 
 	static List<GameObject> Named(string name) { return Engine.Live().Where(g => g.name == name).ToList(); }
 
-	// Presses the active button NAME; returns why not when it is missing, hidden or disabled.
+	// Presses the active button NAME, the topmost (last made) where a panel is open over another;
+	// returns why not when it is missing, hidden or disabled.
 	public static string Tap(string name)
 	{
 		List<GameObject> buttons = Named(name).Where(g => g.GetComponent<NGUIButton>() != null).ToList();
-		GameObject button = buttons.FirstOrDefault(g => g.activeInHierarchy);
+		GameObject button = buttons.LastOrDefault(g => g.activeInHierarchy);
 		if (button == null) return buttons.Count == 0 ? "no button " + name : name + " is hidden";
 		if (!button.GetComponent<UIButton>().isEnabled) return name + " is disabled";
 		button.SendMessage("OnPress", true);

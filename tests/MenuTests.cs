@@ -23,8 +23,12 @@ public class MenuTests : GameTest
 
 		Tap("btnSettings");
 		Assert.True(Shown("btnClose"));
-		Assert.False(Shown("btnPlay"));
+		// Options opens over the main menu, whose buttons wait until it closes.
+		Assert.True(Shown("btnPlay"));
+		Tap("btnPlay");
+		Assert.False(Shown("btnChoose"));
 		Tap("btnClose");
+		Assert.False(Shown("btnClose"));
 		Tap("btnPlay");
 		Assert.True(Shown("btnChoose"));
 	}
@@ -130,6 +134,7 @@ public class MenuTests : GameTest
 		Assert.Equal(500, Cash);
 		Assert.False(CharacterSelect.instance.CanPlayWithCharacter(2));
 		Assert.True(Shown("btnBuy1"));
+		Assert.True(Shown("btnUnlock"));
 	}
 
 	[Fact]
@@ -160,6 +165,18 @@ public class MenuTests : GameTest
 		Assert.Equal(13, PlayerPrefs.GetInt("gcharntx0_cc"));
 		for (int i = 0; i < 14; i++) Tap("btnPreviousColor");
 		Assert.Equal(0, PlayerPrefs.GetInt("gcharntx0_cc"));
+
+		// After a change of car, unlock buys the colour that car shows.
+		CashManager.instance.SetCash(2200);
+		Tap("btnNext");
+		Tap("btnUnlock");
+		for (int i = 0; i < 3; i++) Tap("btnNextColor");
+		Tap("btnPrevious");
+		Tap("btnNextColor");
+		Tap("btnNext");
+		Tap("btnUnlockColor");
+		Assert.True(CharacterSelect.instance.CanUseColor(3));
+		Tap("btnChoose");
 	}
 
 	[Fact]

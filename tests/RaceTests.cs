@@ -56,6 +56,12 @@ public class RaceTests : GameTest
 		Assert.True(nearest.gameObject.activeSelf && nearest.GetPosition().z > Car.GetPosition().z);
 		Assert.True(ground.activeSelf && ground.transform.position.z > Car.GetPosition().z);
 		Assert.InRange(Engine.Live().Count(g => Engine.InScene(g) && g.GetComponent<Player>() is Player p && p.isCPU), 20, 26);
+		// Two traffic cars that touch stop, and the race goes on.
+		Player[] far = Obstacles().Where(o => o.GetPosition().z > Car.GetPosition().z + 60).OrderBy(o => o.GetPosition().z).Take(2).ToArray();
+		far[1].SetPosition(far[0].GetPosition());
+		Host.Wait(0.1f);
+		Assert.Equal(GameState.Playing, GameManager.instance.gameState);
+		Assert.Equal(0f, far[0].playerSpeed);
 
 		WaitFor(() => Over, 60);
 		Host.Wait(3);
@@ -181,7 +187,7 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
-	public void BeatingTheTwelfthOpponentCountsAsALoss()
+	public void BeatingTheTwelfthOpponentIsAWinAndNextRacesItAgain()
 	{
 		Race("btnDragRace");
 		PlayerPrefs.SetInt("cuopDragRace", 11);
@@ -194,8 +200,12 @@ public class RaceTests : GameTest
 		}
 		WaitFor(() => Over, 30);
 		Assert.True(GameManager.instance.player1.currentDistance >= 400);
-		Assert.False(GameMode.instance.PlayerWonGame());
-		Assert.Equal(12, PlayerPrefs.GetInt("cuopDragRace"));
+		Assert.True(GameMode.instance.PlayerWonGame());
+		Assert.Equal(11, PlayerPrefs.GetInt("cuopDragRace"));
+		Host.Wait(3);
+		Tap("btnNext");
+		Host.Wait(0.1f);
+		Assert.Equal("Car11", Obstacles().Single().name);
 	}
 
 	[Fact]
@@ -291,6 +301,13 @@ public class RaceTests : GameTest
 		Race("btnTraffic");
 		Host.Wait(2);
 		Assert.Equal(Car.playerSpeed / 40f + 1f, Car.audio.pitch, 3);
+		// At or past the last gear the top band is used.
+		float speed = Car.playerSpeed;
+		Car.maxSpeed = Car.playerSpeed = 200;
+		Host.Wait(0.05f);
+		Assert.Equal(2f, Car.audio.pitch, 3);
+		Car.maxSpeed = 180;
+		Car.playerSpeed = speed;
 		CarBehavior behavior = Car.GetComponent<CarBehavior>();
 		Quaternion tire = behavior.tireFrontLeft.localRotation;
 		Host.Wait(0.1f);

@@ -112,6 +112,7 @@ public class CharacterSelect : MonoBehaviour {
 		currentCharacterTransform.gameObject.GetComponent<CharacterData> ().Init ();
 
 		player1 = currentCharacterTransform.gameObject.GetComponent (typeof(Player)) as Player;
+		currentColor = player1.GetColorNumber ();
 
 		return PlayerPrefs.GetInt ("gcharntx" + n) == 538;
 	}

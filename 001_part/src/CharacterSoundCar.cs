@@ -28,13 +28,13 @@ public class CharacterSoundCar : CharacterSound {
 		}
 		/// <summary>
 		/// Pitch rises from 1 to 2 within each gear band. With gearRatio 0,40,80 and speed 60, min
-		/// is 40, max is 80, and pitch is 1.5. Speed must stay below the last entry.
+		/// is 40, max is 80, and pitch is 1.5. At or past the last entry the last band is used.
 		/// </summary>
 		private void MovementSound () {
 			
 			int n;
 			
-			for(n=0;n<player.gearRatio.Length;n++){
+			for(n=0;n<player.gearRatio.Length-1;n++){
 				if(player.gearRatio[n]>player.playerSpeed){
 					break;
 				}

@@ -21,7 +21,7 @@ public class EveryPlayManager : MonoBehaviour {
 	}
 
 	// destroy this
-	void Destroy () {
+	void OnDestroy () {
 		Everyplay.RecordingStarted -= RecordingStarted;
 		Everyplay.RecordingStopped -= RecordingStopped;
 	}

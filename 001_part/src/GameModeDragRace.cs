@@ -199,11 +199,11 @@ public class GameModeDragRace : GameMode {
 					raceTime = (Time.time) - raceTime;
 					
 					int opp = PlayerPrefs.GetInt("cuop" + gameMode) + 1;
-					PlayerPrefs.SetInt("cuop" + gameMode,opp);
+					PlayerPrefs.SetInt("cuop" + gameMode,opp < 12 ? opp : 11);
 					
-					// Beating any of the first 12 opponents counts as a win, while the twelfth
-					// finish and later count as a loss.
-					if(opp < 12){
+					// Beating any of the 12 opponents counts as a win; after the last one the
+					// ladder stays there, so Next races it again.
+					if(opp <= 12){
 						SetPlayerWin(true);
 					}
 					else{

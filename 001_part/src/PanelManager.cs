@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps one active menu panel plus one step of history. The panels array order must match the
-/// PanelType switch, indexes 0 to 6.
+/// Keeps one current menu panel plus one step of history; Options and Buy open over the panel
+/// behind them. The panels array order must match the PanelType switch, indexes 0 to 6.
 /// </summary>
 public class PanelManager : MonoBehaviour {
 		
@@ -34,7 +34,7 @@ public class PanelManager : MonoBehaviour {
 			if(currentPanel!=null){
 				previousPanel=currentPanel;
 				previousPanelType=currentPanelType;
-				if(p!=PanelType.Options || p!=PanelType.Buy){
+				if(p!=PanelType.Options && p!=PanelType.Buy){
 					currentPanel.SetActive(false);
 				}
 			}

@@ -167,8 +167,8 @@ public class Player : MonoBehaviour {
 		}
 		
 		/// <summary>
-		/// Runs on the other car of a collision and always reports PlayerCrash, whether or not this
-		/// car is a CPU.
+		/// Runs on the other car of a collision and reports PlayerCrash only when this car is the
+		/// player's.
 		/// </summary>
 		public void CrashedByPlayer (GameObject p) {
 			isAlive=false;
@@ -179,7 +179,9 @@ public class Player : MonoBehaviour {
 			}else{
 				animator.PlayAnimation(PlayerAnimation.CrashAlt);
 			}
-			GameManager.instance.PlayerCrash();
+			if(!isCPU){
+				GameManager.instance.PlayerCrash();
+			}
 		}
 		
 		/// <summary>
