@@ -60,7 +60,7 @@ public class GameModeFuel : GameMode {
 		
 		// Obstacles are Player objects driven at a fixed opponent speed, with their own sound
 		// muted so only the player's car is heard.
-		p = (Player)t.gameObject.GetComponent<Player>();
+		p = t.gameObject.GetComponent<Player>();
 		t.gameObject.GetComponent<CharacterSound>().hasSFX = false;
 		p.StartMoving(opponentSpeed);
 		

@@ -46,7 +46,7 @@ public class GameModeTraffic : GameMode {
 				
 		Player p;
 				
-		p = (Player)t.gameObject.GetComponent<Player>();
+		p = t.gameObject.GetComponent<Player>();
 		// Oncoming cars are muted so only the player's engine is heard.
 		t.gameObject.GetComponent<CharacterSound>().hasSFX = false;
 		p.StartMoving(opponentSpeed);

@@ -45,7 +45,7 @@ public class GameModeZigZag : GameMode {
 		
 		Player p;
 		
-		p = (Player)t.gameObject.GetComponent<Player>();
+		p = t.gameObject.GetComponent<Player>();
 		// Obstacle cars have their sound turned off so they don't compete with the player's.
 		t.gameObject.GetComponent<CharacterSound>().hasSFX = false;
 		p.StartMoving(opponentSpeed);

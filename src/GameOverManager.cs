@@ -12,7 +12,7 @@ public class GameOverManager : MonoBehaviour {
 		
 		// Counting up takes about 1.5 seconds in total, but each step is capped at 0.1s; e.g. 5
 		// coins give 0.1s steps (0.5s), 30 coins give 0.05s steps.
-		float scoredelay = 1.5f/(float)coins;
+		float scoredelay = 1.5f/coins;
 		if(scoredelay>0.1f) scoredelay = 0.1f;
 		
 		// With 0 or fewer coins the loop never runs and the label is left unchanged.
