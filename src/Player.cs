@@ -173,8 +173,7 @@ public class Player : MonoBehaviour {
 		public void CrashedByPlayer (GameObject p) {
 			isAlive=false;
 			StopMoving();
-			int crshrd = UnityEngine.Random.Range(0,2);
-			if(crshrd==0){
+			if(UnityEngine.Random.Range(0,2)==0){
 				animator.PlayAnimation(PlayerAnimation.Crash);
 			}else{
 				animator.PlayAnimation(PlayerAnimation.CrashAlt);
@@ -193,8 +192,7 @@ public class Player : MonoBehaviour {
 				isAlive=false;
 				StopMoving();
 				Player p = other.gameObject.GetComponent<PlayerCollider>().player;
-				int crshrd = UnityEngine.Random.Range(0,2);
-				if(crshrd==0){
+				if(UnityEngine.Random.Range(0,2)==0){
 					animator.PlayAnimation(PlayerAnimation.Crash);
 				}else{
 					animator.PlayAnimation(PlayerAnimation.CrashAlt);
