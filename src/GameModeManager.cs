@@ -20,9 +20,8 @@ public class GameModeManager : MonoBehaviour {
             // The "rst" flag tells the mode's InitWorld to clear its saved opponent and score
             // progress on the next load.
             PlayerPrefs.SetInt("rst" + GameModeType.FuelPower, 1);
-            // These "gmode" numbers must match the GameModeType order that GameManager.Awake
-            // reads.
-            PlayerPrefs.SetInt("gmode", 3);
+            // GameManager.Awake reads "gmode" as a GameModeType to pick the mode object.
+            PlayerPrefs.SetInt("gmode", (int)GameModeType.FuelPower);
             
             Application.LoadLevel("Game");
         }
@@ -31,7 +30,7 @@ public class GameModeManager : MonoBehaviour {
     public void SelectGameModeZigZag(){
         if(PanelManager.instance.canPress(PanelType.GameMode)){
             PlayerPrefs.SetInt("rst" + GameModeType.ZigZag, 1);
-            PlayerPrefs.SetInt("gmode", 2);
+            PlayerPrefs.SetInt("gmode", (int)GameModeType.ZigZag);
             
             Application.LoadLevel("Game");
         }
@@ -40,7 +39,7 @@ public class GameModeManager : MonoBehaviour {
     public void SelectGameModeTraffic(){
         if(PanelManager.instance.canPress(PanelType.GameMode)){
             PlayerPrefs.SetInt("rst" + GameModeType.Traffic, 1);
-            PlayerPrefs.SetInt("gmode", 0);
+            PlayerPrefs.SetInt("gmode", (int)GameModeType.Traffic);
             
             Application.LoadLevel("Game");
         }
@@ -49,7 +48,7 @@ public class GameModeManager : MonoBehaviour {
     public void SelectGameModeDragRace(){
         if(PanelManager.instance.canPress(PanelType.GameMode)){
             PlayerPrefs.SetInt("rst" + GameModeType.DragRace, 1);   
-            PlayerPrefs.SetInt("gmode", 1);
+            PlayerPrefs.SetInt("gmode", (int)GameModeType.DragRace);
             
             Application.LoadLevel("Game");
         }
