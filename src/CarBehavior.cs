@@ -38,18 +38,18 @@ public class CarBehavior : MonoBehaviour {
     /// </summary>
     void Rays()
     {
-        // This is the sensor's forward direction in world space, not a position; each ray rotates
+        // The sensor's forward direction in world space; each ray rotates
         // it about the sensor's up axis.
-        Vector3 sensorStartPos = sensorTransform.transform.TransformDirection(Vector3.forward);
+        Vector3 sensorForward = sensorTransform.transform.TransformDirection(Vector3.forward);
         // The white rays draw only in the Scene view. Any ray that hits is drawn again in red over
         // the white one.
-        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(25,sensorTransform.up)* sensorStartPos * wideRayDistance, Color.white);
-        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-25, sensorTransform.up)* sensorStartPos * wideRayDistance, Color.white);
-        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(7, sensorTransform.up) * sensorStartPos * tightRayDistance, Color.white);
-        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-7, sensorTransform.up)* sensorStartPos * tightRayDistance, Color.white);
-        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(0, sensorTransform.up)* sensorStartPos * longRayDistance, Color.white);
-        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(90, sensorTransform.up)* sensorStartPos * sideRayDistance, Color.white);
-        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-90, sensorTransform.up) * sensorStartPos * sideRayDistance, Color.white);
+        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(25,sensorTransform.up)* sensorForward * wideRayDistance, Color.white);
+        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-25, sensorTransform.up)* sensorForward * wideRayDistance, Color.white);
+        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(7, sensorTransform.up) * sensorForward * tightRayDistance, Color.white);
+        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-7, sensorTransform.up)* sensorForward * tightRayDistance, Color.white);
+        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(0, sensorTransform.up)* sensorForward * longRayDistance, Color.white);
+        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(90, sensorTransform.up)* sensorForward * sideRayDistance, Color.white);
+        Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-90, sensorTransform.up) * sensorForward * sideRayDistance, Color.white);
         RaycastHit hit;
         bool rightFarHit = false;
         bool leftFarHit = false;
@@ -65,9 +65,9 @@ public class CarBehavior : MonoBehaviour {
         float leftCloseSteer = 0;
         float leftSideSteer = 0;
         float rightSideSteer = 0;
-        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(25,sensorTransform.up)* sensorStartPos, out hit, wideRayDistance, raycastLayers))
+        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(25,sensorTransform.up)* sensorForward, out hit, wideRayDistance, raycastLayers))
         {
-            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(25, sensorTransform.up) * sensorStartPos * wideRayDistance, Color.red);
+            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(25, sensorTransform.up) * sensorForward * wideRayDistance, Color.red);
             // A hit at the sensor gives -0.5 and one at the ray's end gives 0. With
             // wideRayDistance 20, a hit at 5 gives Lerp(-0.5, 0, 0.25) = -0.375.
             rightFarSteer = Mathf.Lerp(-.5f, 0, hit.distance / wideRayDistance);
@@ -78,9 +78,9 @@ public class CarBehavior : MonoBehaviour {
             rightFarSteer = 0;
             rightFarHit = false;
         }
-        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(-25,sensorTransform.up)* sensorStartPos, out hit, wideRayDistance, raycastLayers))
+        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(-25,sensorTransform.up)* sensorForward, out hit, wideRayDistance, raycastLayers))
         {
-            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-25, sensorTransform.up) * sensorStartPos * wideRayDistance, Color.red);
+            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-25, sensorTransform.up) * sensorForward * wideRayDistance, Color.red);
             leftFarSteer = Mathf.Lerp(.5f, 0, hit.distance / wideRayDistance);
             leftFarHit = true;
         }
@@ -89,9 +89,9 @@ public class CarBehavior : MonoBehaviour {
             leftFarSteer = 0;
             leftFarHit = false;
         }
-        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(7, sensorTransform.up) * sensorStartPos, out hit, tightRayDistance, raycastLayers))
+        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(7, sensorTransform.up) * sensorForward, out hit, tightRayDistance, raycastLayers))
         {
-            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(7, sensorTransform.up) * sensorStartPos * tightRayDistance, Color.red);
+            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(7, sensorTransform.up) * sensorForward * tightRayDistance, Color.red);
             // Tight rays weigh twice as much as wide ones, from -1 at the sensor up to 0 at full
             // length.
             rightCloseSteer = Mathf.Lerp(-1, 0, hit.distance / tightRayDistance);
@@ -102,9 +102,9 @@ public class CarBehavior : MonoBehaviour {
             rightCloseSteer = 0;
             rightCloseHit = false;
         }
-        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(-7, sensorTransform.up) * sensorStartPos, out hit, tightRayDistance, raycastLayers))
+        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(-7, sensorTransform.up) * sensorForward, out hit, tightRayDistance, raycastLayers))
         {
-            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-7, sensorTransform.up) * sensorStartPos * tightRayDistance, Color.red);
+            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-7, sensorTransform.up) * sensorForward * tightRayDistance, Color.red);
             leftCloseSteer = Mathf.Lerp(1, 0, hit.distance / tightRayDistance);
             leftCloseHit = true;
         }
@@ -113,9 +113,9 @@ public class CarBehavior : MonoBehaviour {
             leftCloseSteer = 0;
             leftCloseHit = false;
         }
-        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(90,sensorTransform.up)* sensorStartPos, out hit, sideRayDistance, raycastLayers))
+        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(90,sensorTransform.up)* sensorForward, out hit, sideRayDistance, raycastLayers))
         {
-            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(90, sensorTransform.up) * sensorStartPos * sideRayDistance, Color.red);
+            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(90, sensorTransform.up) * sensorForward * sideRayDistance, Color.red);
             rightSideSteer = Mathf.Lerp(-.5f, 0, hit.distance / sideRayDistance);
             sideRightHit = true;
         }
@@ -124,9 +124,9 @@ public class CarBehavior : MonoBehaviour {
             rightSideSteer = 0;
             sideRightHit = false;
         }
-        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(-90,sensorTransform.up)* sensorStartPos, out hit, sideRayDistance, raycastLayers))
+        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(-90,sensorTransform.up)* sensorForward, out hit, sideRayDistance, raycastLayers))
         {
-            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-90, sensorTransform.up) * sensorStartPos * sideRayDistance, Color.red);
+            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(-90, sensorTransform.up) * sensorForward * sideRayDistance, Color.red);
             leftSideSteer = Mathf.Lerp(.5f, 0, hit.distance / sideRayDistance);
             sideLeftHit = true;
         }
@@ -135,9 +135,9 @@ public class CarBehavior : MonoBehaviour {
             leftSideSteer = 0;
             sideLeftHit = false;
         }
-        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(0,sensorTransform.up)* sensorStartPos, out hit, longRayDistance, raycastLayers))
+        if (Physics.Raycast(sensorTransform.transform.position, Quaternion.AngleAxis(0,sensorTransform.up)* sensorForward, out hit, longRayDistance, raycastLayers))
         {
-            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(0, sensorTransform.up) * sensorStartPos * longRayDistance, Color.red);
+            Debug.DrawRay(sensorTransform.transform.position, Quaternion.AngleAxis(0, sensorTransform.up) * sensorForward * longRayDistance, Color.red);
             // Braking falls off linearly with distance. With brakeRaycast 500 and longRayDistance
             // 20, a hit at 10 gives 250.
             longRayBraking = Mathf.Lerp(brakeRaycast, 0, hit.distance / longRayDistance);
