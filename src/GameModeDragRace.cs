@@ -14,7 +14,7 @@ public class GameModeDragRace : GameMode {
 	public float playerSpeed = 90f;
 	
 	float opponentAcceleration;
-	float atime;
+	float nextAccelerationTime;
 	float topSpeed;
 	float raceTime;
 	bool scoreSaved;
@@ -185,8 +185,8 @@ public class GameModeDragRace : GameMode {
             
 			if(GameManager.instance.gameState == GameState.Playing){
 				// The opponent accelerates once every opponentAcceleration seconds of game time.
-				if(Time.time > atime){
-					atime = Time.time + opponentAcceleration;
+				if(Time.time > nextAccelerationTime){
+					nextAccelerationTime = Time.time + opponentAcceleration;
 					player2.AcceleratePlayer();
 				}
 				

@@ -14,7 +14,7 @@ public class GameModeFuel : GameMode {
 	public float opponentSpeed;
 	public float playerSpeed;
 	
-	private float atime;
+	private float nextAccelerationTime;
 	
 	public string audioHandling;
 	public string audioCrash;
@@ -153,8 +153,8 @@ public class GameModeFuel : GameMode {
 			
 			// Speed changes once per player.accelerationTime seconds, not every frame, so the rate
 			// does not depend on frame rate.
-			if(Time.time > atime){
-				atime = Time.time + player1.accelerationTime;
+			if(Time.time > nextAccelerationTime){
+				nextAccelerationTime = Time.time + player1.accelerationTime;
 				if(canAccelerate)
 					GameManager.instance.player1.AcceleratePlayer();
 				else

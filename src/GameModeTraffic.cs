@@ -14,7 +14,7 @@ public class GameModeTraffic : GameMode {
 	public float opponentSpeed;
 	public float playerSpeed;
 	
-	private float atime;
+	private float nextAccelerationTime;
 	
 	public string audioHandling;
 	public string audioCrash;
@@ -118,10 +118,10 @@ public class GameModeTraffic : GameMode {
 		
 	void Update(){
 		if(GameManager.instance.gameState == GameState.Playing){
-			if(Time.time > atime){
+			if(Time.time > nextAccelerationTime){
 				// Fixed 0.2 second step: five accelerations per second however fast the frames
 				// run.
-				atime = Time.time + 0.2f;
+				nextAccelerationTime = Time.time + 0.2f;
 				GameManager.instance.player1.AcceleratePlayer();
 			}
 		}

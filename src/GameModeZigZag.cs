@@ -14,7 +14,7 @@ public class GameModeZigZag : GameMode {
 	public float opponentSpeed;
 	public float playerSpeed;
 	
-	private float atime;
+	private float nextAccelerationTime;
 	
 	public string audioHandling;
 	public string audioCrash;
@@ -114,10 +114,10 @@ public class GameModeZigZag : GameMode {
 	
 	void Update(){
 		if(GameManager.instance.gameState == GameState.Playing){
-			if(Time.time > atime){
+			if(Time.time > nextAccelerationTime){
 				// Accelerates every 0.2 seconds while playing, giving a steady rate regardless of
 				// frame rate.
-				atime = Time.time + 0.2f;
+				nextAccelerationTime = Time.time + 0.2f;
 				GameManager.instance.player1.AcceleratePlayer();
 			}
 		}
