@@ -36,13 +36,13 @@ public class DeleteSensor : MonoBehaviour {
 		}
 		
 		if (other.gameObject.tag == "PlayerCollider" || other.gameObject.tag == "PowerupCollider") {
-			GameObject gobNotColliding = other.gameObject.transform.parent.gameObject;
+			GameObject obstacle = other.gameObject.transform.parent.gameObject;
 
-			if (gobNotColliding.GetComponent<Player>().canDespawn){
+			if (obstacle.GetComponent<Player>().canDespawn){
 				GameManager.instance.AddObstacle();
-				WorldGenerator.instance.DestroyObstacle (gobNotColliding.transform);
+				WorldGenerator.instance.DestroyObstacle (obstacle.transform);
 			}else{
-				gobNotColliding.SendMessage("ReachDeleteSensor");
+				obstacle.SendMessage("ReachDeleteSensor");
 			}
 		}
 	}

@@ -43,10 +43,10 @@ public class GameModeDragRace : GameMode {
                 
 	}
 	
-	void AddOpponent(int opt){
+	void AddOpponent(int opponentIndex){
 		float xpos = GameManager.instance.limitLeft;
         
-		Transform t = GameManager.instance.AddObstacle(opt,xpos,GameManager.instance.startLine);
+		Transform t = GameManager.instance.AddObstacle(opponentIndex,xpos,GameManager.instance.startLine);
 		
 		InitObstacle(t);
 		
@@ -55,7 +55,7 @@ public class GameModeDragRace : GameMode {
         
         // A higher opponent index means less time between boosts, so the opponent is faster: index
         // 0 gives 0.937 s, then 0.537 s after the cut below, and index 11 gives 0.02 s.
-        opponentAcceleration = 1f - (opt+1)/12f + 0.02f;
+        opponentAcceleration = 1f - (opponentIndex+1)/12f + 0.02f;
         
 		// Only the easiest opponents, indexes 0 to 5, get their interval cut by 0.4 s.
 		if(opponentAcceleration > 0.5f){

@@ -72,7 +72,7 @@ public class GameModeFuel : GameMode {
 		
 		// Gap ahead of the previous obstacle, picked uniformly between min and max; higher
 		// difficulty only widens max.
-		float random_v = UnityEngine.Random.Range(obstacleDistanceMin,obstacleDistanceMax);
+		float distance = UnityEngine.Random.Range(obstacleDistanceMin,obstacleDistanceMax);
 		
 		if(randomObstacles>0)
 			objectIndex = UnityEngine.Random.Range(0,randomObstacles);
@@ -84,7 +84,7 @@ public class GameModeFuel : GameMode {
 		else
 			xpos = GameManager.instance.limitRight;
 
-		Transform t = GameManager.instance.AddObstacle(objectIndex,xpos,random_v);
+		Transform t = GameManager.instance.AddObstacle(objectIndex,xpos,distance);
 		InitObstacle(t);
 	
 	}

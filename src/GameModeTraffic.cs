@@ -58,7 +58,7 @@ public class GameModeTraffic : GameMode {
 		int objectIndex;
 	
 		// Gap ahead of the previous obstacle is random between min and max.
-		float random_v = UnityEngine.Random.Range(obstacleDistanceMin,obstacleDistanceMax);
+		float distance = UnityEngine.Random.Range(obstacleDistanceMin,obstacleDistanceMax);
 		
 		if(randomObstacles>0)
 			objectIndex = UnityEngine.Random.Range(0,randomObstacles);
@@ -70,7 +70,7 @@ public class GameModeTraffic : GameMode {
 		else
 			xpos = GameManager.instance.limitRight;
 
-		Transform t = GameManager.instance.AddObstacle(objectIndex,xpos,random_v);
+		Transform t = GameManager.instance.AddObstacle(objectIndex,xpos,distance);
 		InitObstacle(t);
 	
 	}

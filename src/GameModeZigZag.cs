@@ -56,7 +56,7 @@ public class GameModeZigZag : GameMode {
 		float xpos;
 		int objectIndex;
 		
-		float random_v = UnityEngine.Random.Range(obstacleDistanceMin,obstacleDistanceMax);
+		float distance = UnityEngine.Random.Range(obstacleDistanceMin,obstacleDistanceMax);
 		
 		if(randomObstacles>0)
 			objectIndex = UnityEngine.Random.Range(0,randomObstacles);
@@ -68,7 +68,7 @@ public class GameModeZigZag : GameMode {
 		else
 			xpos = GameManager.instance.limitRight;
 
-		Transform t = GameManager.instance.AddObstacle(objectIndex,xpos,random_v);
+		Transform t = GameManager.instance.AddObstacle(objectIndex,xpos,distance);
 		InitObstacle(t);
 			
 		

@@ -214,10 +214,10 @@ public class Player : MonoBehaviour {
 		/// </summary>
 		public void GetPowerup (Collider other) {
 			if(other.gameObject.GetComponent<PlayerCollider>()==null){
-				Player oth = other.gameObject.GetComponent<PowerupCollider>().player;
-				if(oth.isAlive){
-					oth.isAlive=false;
-					oth.GetPowerupObj(oth.gameObject);
+				Player owner = other.gameObject.GetComponent<PowerupCollider>().player;
+				if(owner.isAlive){
+					owner.isAlive=false;
+					owner.GetPowerupObj(owner.gameObject);
 				}
 			}
 		}

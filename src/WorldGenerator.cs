@@ -46,29 +46,29 @@ public class WorldGenerator : MonoBehaviour {
 			AddGround(0);
 		}
 
-		public void AddGround (int ty) {
+		public void AddGround (int groundType) {
 			float pos;
 			if(lastGround!=null){
 				pos=lastGround.localPosition.z+groundDistance;
 			}else{
 				pos=initialGroundPos;
 			}
-			lastGround = assetsPool.Spawn(groundPrefab[ty],Vector3.zero, Quaternion.identity );
+			lastGround = assetsPool.Spawn(groundPrefab[groundType],Vector3.zero, Quaternion.identity );
 			lastGround.parent=CenterAnchor;
 			lastGround.localPosition=new Vector3(0,groundPosY,pos);
 		}
-		public Transform AddObstacle (int ty) {
-			return AddObstacle(ty,0,0);
+		public Transform AddObstacle (int obstacleType) {
+			return AddObstacle(obstacleType,0,0);
 		}
-		public Transform AddObstacle (int ty, float xpos) {
-			return AddObstacle(ty,xpos,0);
+		public Transform AddObstacle (int obstacleType, float xpos) {
+			return AddObstacle(obstacleType,xpos,0);
 		}
 		/// <summary>
 		/// Keeps obstacles at least instantiateObstacleDistance ahead of player1. If the last
 		/// obstacle is behind that point, the new one goes there; otherwise it goes dist beyond the
 		/// last. A dist of 0 means a random gap of 16–26.
 		/// </summary>
-		public Transform AddObstacle (int ty, float xpos,float dist) {
+		public Transform AddObstacle (int obstacleType, float xpos,float dist) {
 			float pos;
 			if(lastObstacle!=null){
 				if(dist==0){
@@ -84,7 +84,7 @@ public class WorldGenerator : MonoBehaviour {
 			}
 			
 			// Every obstacle prefab must carry a Player component, which is marked as CPU here.
-			lastObstacle= assetsPool.Spawn(GameMode.instance.obstaclePrefab[ty],Vector3.zero, Quaternion.identity );
+			lastObstacle= assetsPool.Spawn(GameMode.instance.obstaclePrefab[obstacleType],Vector3.zero, Quaternion.identity );
 			Player player = lastObstacle.gameObject.GetComponent<Player>();
 			player.isCPU=true;
 			lastObstacle.parent=CenterAnchor;
