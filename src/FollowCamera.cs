@@ -44,9 +44,9 @@ public class FollowCamera : MonoBehaviour
     public IEnumerator ShakeGround(float duration, float everySeconds)
     {
         followingTarget = false;
-        base.InvokeRepeating("CameraShake", 0f, everySeconds);
+        InvokeRepeating("CameraShake", 0f, everySeconds);
         yield return new WaitForSeconds(duration);
-        base.CancelInvoke("CameraShake");
+        CancelInvoke("CameraShake");
     }
     private void Awake()
     {
@@ -63,7 +63,7 @@ public class FollowCamera : MonoBehaviour
             float yaw = Mathf.SmoothDampAngle(this.transform.eulerAngles.y, this.target.eulerAngles.y + backAngle, ref yVelocity, smooth);
             float pitch = Mathf.SmoothDampAngle(mTransform.eulerAngles.x, target.eulerAngles.x + Angle, ref xVelocity, smooth);
             mTransform.eulerAngles = new Vector3(pitch, yaw, 0f);
-            direction = base.transform.rotation * -Vector3.forward;
+            direction = transform.rotation * -Vector3.forward;
             targetDistance = AdjustLineOfSight(target.position + new Vector3(0f, height, 0f), direction);
             mTransform.position = target.position + new Vector3(0f, height, 0f) + direction * targetDistance;
         }
