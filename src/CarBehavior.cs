@@ -38,8 +38,8 @@ public class CarBehavior : MonoBehaviour {
     /// </summary>
     void Rays()
     {
-        // The sensor's forward direction in world space; each ray rotates
-        // it about the sensor's up axis.
+        // The sensor's forward direction in world space; each ray rotates it about the sensor's
+        // up axis.
         Vector3 sensorForward = sensorTransform.transform.TransformDirection(Vector3.forward);
         // The white rays draw only in the Scene view. Any ray that hits is drawn again in red over
         // the white one.
